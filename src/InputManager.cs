@@ -131,11 +131,11 @@ public class InputManager : MonoBehaviour {
     }     
     
     public bool GetRightPressed() {
-        return buttonLeftPressed || ALTbuttonLeftPressed;
+        return buttonRightPressed || ALTbuttonRightPressed;
     }
     
     public bool GetLeftPressed() {
-        return buttonRightPressed || ALTbuttonRightPressed;
+        return buttonLeftPressed || ALTbuttonLeftPressed;
     }
     
     public float GetAccelerometer() {

@@ -427,6 +427,12 @@ public class LevelManager : MonoBehaviour {
         checktime = 30f;
         turbotime = 0f;
         coin_count = 0;
+        
+        //Clear the Road
+        DeactivateAll(ref enemys_l);
+        DeactivateAll(ref coins);
+        DeactivateAll(ref ctimers);
+        DeactivateAll(ref sacks);
     }
     /**
      * Start the Game.
@@ -461,6 +467,9 @@ public class LevelManager : MonoBehaviour {
     
     public bool Turbo() {
         if(this.levelmode != LevelMode.TURBO) {
+            this.levelmode = LevelMode.TURBO;
+            this.turbotime = 5f;
+            return true;
         }        
         return false;
     }
