@@ -179,7 +179,7 @@ public class LevelManager : MonoBehaviour {
                 
                 if(LevelManager.Instance.checktime <= 0) {
                     levelstate = LevelStates.GAMEOVER;
-                    Preferences.Instance.InsertScore((int)LevelManager.Instance.coin_count);
+                    Preferences.Instance.InsertScore(LevelManager.Instance.coin_count);
                     Preferences.Instance.SaveConfigs();
                     MasterCenter_IOS.Instance.ShowAd();
                 } else 
