@@ -76,7 +76,7 @@ public class GUIManager_Main : GUIManager {
     }
     
     void Start () {
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
     
     //Calcule Device Ratio

@@ -80,6 +80,10 @@ namespace UnityEngine {
         public static int sleepTimeout;
     }
 
+    public static class SleepTimeout {
+        public const int NeverSleep = -1;
+    }
+
     public enum RuntimePlatform {
         OSXEditor, WindowsEditor, LinuxPlayer, IPhonePlayer, Android
     }
